@@ -46,7 +46,7 @@ namespace DCI1
             TimeSpan timeSpan = (dateNow - start);
             // "####" rounds to a whole number without grouping.
             string timeMSecs = timeSpan.TotalMilliseconds.ToString("####");
-            string rs = "http://203.0.113.10:8045/gameserver/printerGameResultREST/listTodayGames?username=" +
+            string rs = Aptitude.GameController.Instance.serverUrl + "/gameserver/printerGameResultREST/listTodayGames?username=" +
                 Aptitude.GameController.Instance.userName + "&game=DC1&time=" + timeMSecs;
             WWW www = new WWW(rs);
             StartCoroutine(loadResult(www));
