@@ -1,9 +1,12 @@
 // The start: builds the game's scene as the engine would load it, then reads the player's
-// commands from standard input, one a line, and prints what the screen shows after each.
+// commands from standard input, one a line, and prints what the screen shows after each. Given a
+// results file, it starts the game server's stand-in on port 8045 to answer from it.
 using System;
 
+if (args.Length > 0)
+    GameServer.Start(8045, args[0]);
 Scene scene = new Scene("http://127.0.0.1:8045");
-scene.Wait(0.5f);
+scene.Wait(1);
 Console.WriteLine(scene.Show());
 string line;
 while ((line = Console.ReadLine()) != null)

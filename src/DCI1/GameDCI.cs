@@ -1,4 +1,6 @@
+using LitJson;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -8,7 +10,8 @@ using static GameUtil;
 namespace DCI1
 {
     /// <summary>
-    /// The DC1 game screen: keeps the board's bets and hands the work to its panels and buttons.
+    /// The DC1 game screen: runs the rounds, keeps the board's bets and hands the work to its panels
+    /// and buttons.
     /// </summary>
     public class GameDCI : MonoBehaviour
     {
@@ -33,6 +36,9 @@ namespace DCI1
 
         Dictionary<GroupBtn_DCI, int> groupBetDict = new Dictionary<GroupBtn_DCI, int>();
 
+        DateTime drawTime;
+        float drawAt;
+
         IEnumerable<GroupBtn_DCI> groupButtons
         {
             get { return groupButtonsController.rowButtons.Concat(groupButtonsController.colButtons).Concat(groupButtonsController.diagonalButtons); }
@@ -51,6 +57,39 @@ namespace DCI1
                 UIManager.Instance.StoreTicket(seatBetDict);
                 groupButtonsController.ClearBets();
             });
+
+            // The first draw is at the next whole multiple of totalGameTime minutes of the day.
+            DateTime now = DateTime.Now;
+            drawTime = now.Date.AddMinutes(((int)now.TimeOfDay.TotalMinutes / scoreCard.totalGameTime + 1) * scoreCard.totalGameTime);
+            drawAt = Time.time + (float)(drawTime - now).TotalSeconds;
+            StartCoroutine(PlayRound());
+        }
+
+        /// <summary>
+        /// Shows the round's draw time, waits for it, and spins to the newest of today's results;
+        /// the spin's end starts the next round, and with no results it starts at once.
+        /// </summary>
+        IEnumerator PlayRound()
+        {
+            resultDisplayPanel.UpdateDrawTime(drawTime.ToString("HH:mm"));
+            resultDisplayPanel.UpdateCurrentDate(DateTime.Now.ToString("dd-MM-yyyy"));
+            yield return new WaitForSeconds(drawAt - Time.time);
+            drawTime = drawTime.AddMinutes(scoreCard.totalGameTime);
+            drawAt += scoreCard.totalGameTime * 60;
+
+            WWW www = new WWW(scoreCard.todayResultsUrl);
+            while (!www.isDone)
+                yield return null;
+            JsonData results = JsonMapper.ToObject(www.text);
+            if (results.IsArray && results.Count > 0)
+            {
+                PlayMusic(Music.WHEEL_SPIN);
+                resultDisplayPanel.StartSpin((string)results[0]["luckyNo"], (int)results[0]["bonusSpinVal"]);
+            }
+            else
+            {
+                StartCoroutine(PlayRound());
+            }
         }
 
         /// <summary>
@@ -132,6 +171,7 @@ namespace DCI1
         {
             scoreCard.LoadResultData();
             groupButtonsController.ClearBets();
+            StartCoroutine(PlayRound());
         }
     }
 }

@@ -39,17 +39,28 @@ namespace DCI1
 
         internal void LoadResultData()
         {
-            // Midnight today in local time, given as milliseconds since 1970, tells the server
-            // which day to list.
-            DateTime start = new DateTime(1970, 1, 1);
-            DateTime dateNow = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-            TimeSpan timeSpan = (dateNow - start);
-            // "####" rounds to a whole number without grouping.
-            string timeMSecs = timeSpan.TotalMilliseconds.ToString("####");
-            string rs = Aptitude.GameController.Instance.serverUrl + "/gameserver/printerGameResultREST/listTodayGames?username=" +
-                Aptitude.GameController.Instance.userName + "&game=DC1&time=" + timeMSecs;
-            WWW www = new WWW(rs);
+            WWW www = new WWW(todayResultsUrl);
             StartCoroutine(loadResult(www));
+        }
+
+        /// <summary>
+        /// The game server's request for today's results, for the card and the draw.
+        /// </summary>
+        internal string todayResultsUrl
+        {
+            get
+            {
+                // Midnight today in local time, given as milliseconds since 1970, tells the server
+                // which day to list.
+                DateTime start = new DateTime(1970, 1, 1);
+                DateTime dateNow = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+                TimeSpan timeSpan = (dateNow - start);
+                // "####" rounds to a whole number without grouping.
+                string timeMSecs = timeSpan.TotalMilliseconds.ToString("####");
+                string rs = Aptitude.GameController.Instance.serverUrl + "/gameserver/printerGameResultREST/listTodayGames?username=" +
+                    Aptitude.GameController.Instance.userName + "&game=DC1&time=" + timeMSecs;
+                return rs;
+            }
         }
 
         string jsonData(WWW url)
@@ -107,6 +118,17 @@ namespace DCI1
                 {
                     ScrollTo(gamehistoryObjsList[i].transform);
                 }
+            }
+
+            if (!useResultHistory)
+            {
+                // The fixed card shows the latest results, newest in row 0.
+                Dictionary<int, SpinHistory> latest = new Dictionary<int, SpinHistory>();
+                for (int i = 0; i < resultHistory.Count && i < gamehistoryObjs.Length; i++)
+                {
+                    latest[i] = resultHistory[resultHistory.Count - 1 - i];
+                }
+                ShowSpinHistory(latest);
             }
         }
 
