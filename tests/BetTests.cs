@@ -43,6 +43,7 @@ public class BetTests
 
         Bet("Row3", "0");
         Assert.False(board.ContainsKey("30"));
+        Assert.Equal(0, scene.Find("Row3").GetComponent<GroupBtn_DCI>().lastBetValue);
         Assert.Equal(30, board["35"]);
         Bet("Col5", "");
         Assert.False(board.ContainsKey("35"));

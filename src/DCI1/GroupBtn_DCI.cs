@@ -49,13 +49,13 @@ namespace DCI1
 
         private void OnEnable()
         {
-            // Clearing first keeps repeated enables from stacking duplicate bet listeners.
-            // onEndEdit is not cleared, so each enable adds another reset handler.
+            // Clearing first keeps repeated enables from stacking duplicate bet and reset listeners.
             inputField.onValueChanged.RemoveAllListeners();
             inputField.onValueChanged.AddListener(delegate (string data)
             {
                 SendBetRequest(data);
             });
+            inputField.onEndEdit.RemoveAllListeners();
             inputField.onEndEdit.AddListener(delegate (string data) { UpdateState(ButtonState.NORMAL); });
         }
 
@@ -304,11 +304,13 @@ namespace DCI1
                 }
                 else
                 {
+                    lastBetValue = 0;
                     gameS.SendUndoBetArrayRequest(0, 2, groupBetType, index.ToString(), Error: delegate (Exception e) { OnError(e); });
                 }
             }
             else
             {
+                lastBetValue = 0;
                 gameS.SendUndoBetArrayRequest(0, 2, groupBetType, index.ToString(), Error: delegate (Exception e) { OnError(e); });
             }
         }

@@ -116,9 +116,7 @@ namespace DCI1
             {
                 yield return new WaitForSeconds(.01f);
                 UpdateResult(numbers[UnityEngine.Random.Range(0, numbers.Count)]);
-                // Range's upper bound is exclusive, so the final bonus sprite never shows while
-                // the spin is running.
-                bonusImg.sprite = bonusImages[UnityEngine.Random.Range(0, bonusImages.Length - 1)];
+                bonusImg.sprite = bonusImages[UnityEngine.Random.Range(0, bonusImages.Length)];
             }
 
             UpdateResult(ln);

@@ -76,6 +76,9 @@ namespace DCI1
             while (!url.isDone)
                 yield return null;
             Debug.Log(url.url);
+            // A failed request keeps the results already shown.
+            if (!string.IsNullOrEmpty(url.error))
+                yield break;
             string data = jsonData(url);
             JsonData j = JsonMapper.ToObject(data);
             resultHistory.Clear();

@@ -144,6 +144,14 @@ namespace UnityEngine
             get { return request.IsCompletedSuccessfully ? request.Result : ""; }
         }
 
+        /// <summary>
+        /// Why the request failed, or null while it runs and after it succeeds.
+        /// </summary>
+        public string error
+        {
+            get { return request.IsFaulted ? request.Exception.InnerException.Message : request.IsCanceled ? "timed out" : null; }
+        }
+
         internal static void WaitPending()
         {
             foreach (Task task in pending)
