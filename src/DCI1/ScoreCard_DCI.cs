@@ -57,29 +57,28 @@ namespace DCI1
                 TimeSpan timeSpan = (dateNow - start);
                 // "####" rounds to a whole number without grouping.
                 string timeMSecs = timeSpan.TotalMilliseconds.ToString("####");
-                string rs = Aptitude.GameController.Instance.serverUrl + "/gameserver/printerGameResultREST/listTodayGames?username=" +
+                return Aptitude.GameController.Instance.serverUrl + "/gameserver/printerGameResultREST/listTodayGames?username=" +
                     Aptitude.GameController.Instance.userName + "&game=DC1&time=" + timeMSecs;
-                return rs;
             }
         }
 
-        string jsonData(WWW url)
+        string jsonData(WWW www)
         {
-            if (url.isDone)
-                return url.text;
+            if (www.isDone)
+                return www.text;
             else
                 return "not loaded";
         }
 
-        IEnumerator loadResult(WWW url)
+        IEnumerator loadResult(WWW www)
         {
-            while (!url.isDone)
+            while (!www.isDone)
                 yield return null;
-            Debug.Log(url.url);
+            Debug.Log(www.url);
             // A failed request keeps the results already shown.
-            if (!string.IsNullOrEmpty(url.error))
+            if (!string.IsNullOrEmpty(www.error))
                 yield break;
-            string data = jsonData(url);
+            string data = jsonData(www);
             JsonData j = JsonMapper.ToObject(data);
             resultHistory.Clear();
             // Each record needs spinTime, luckyNo and an integer bonusSpinVal; a missing key or a
@@ -87,26 +86,26 @@ namespace DCI1
             for (int i = 0; i < j.Count; i++)
             {
                 string drawTime = (string)j[i]["spinTime"];
-                string LN = (string)j[i]["luckyNo"];
-                int PSV = (int)j[i]["bonusSpinVal"];
+                string luckyNo = (string)j[i]["luckyNo"];
+                int bonusSpin = (int)j[i]["bonusSpinVal"];
                 string timing;
                 // A multiplier of 1 is labelled "N" for normal and others as "2X" and so on;
                 // timing is not used later.
-                if (PSV == 1)
+                if (bonusSpin == 1)
                 {
                     timing = "N";
                 }
                 else
                 {
-                    timing = PSV.ToString() + "X";
+                    timing = bonusSpin.ToString() + "X";
                 }
 
                 // Assumes a "date HH:mm:ss" string and keeps only HH:mm, so "2020-01-01 10:05:00"
                 // gives "10:05".
-                string[] s1 = drawTime.Split(new char[] { ' ' });
-                string[] s2 = s1[1].Split(new char[] { ':' });
-                drawTime = s2[0] + ":" + s2[1];
-                SpinHistory spinHistory = new SpinHistory(LN, PSV, drawTime);
+                string[] dateAndTime = drawTime.Split(new char[] { ' ' });
+                string[] timeParts = dateAndTime[1].Split(new char[] { ':' });
+                drawTime = timeParts[0] + ":" + timeParts[1];
+                SpinHistory spinHistory = new SpinHistory(luckyNo, bonusSpin, drawTime);
 
                 resultHistory.Add(spinHistory);
             }
@@ -142,7 +141,7 @@ namespace DCI1
             Vector2 constantSize = resultConstant.GetComponent<RectTransform>().sizeDelta;
             // Two items per row, each row 57 units high, so 288 slots give a content height of 144
             // * 57.
-            resultConstant.GetComponent<RectTransform>().sizeDelta = new Vector2(constantSize.x, (((totalItemCount / 2)) * 57));
+            resultConstant.GetComponent<RectTransform>().sizeDelta = new Vector2(constantSize.x, totalItemCount / 2 * 57);
             for (int i = 0; i < totalItemCount; i++)
             {
                 GameObject go = Instantiate(historyPrefab, resultConstant);
@@ -160,7 +159,7 @@ namespace DCI1
             // Forces layout first so the positions of the newly filled rows are current before the
             // offset is worked out.
             Canvas.ForceUpdateCanvases();
-            Vector2 targetPos = (Vector2)resultConstant.parent.parent.transform.InverseTransformPoint(contentPanel.position) - (Vector2)resultConstant.parent.parent.transform.InverseTransformPoint(target.position);
+            Vector2 targetPos = (Vector2)resultConstant.parent.parent.InverseTransformPoint(contentPanel.position) - (Vector2)resultConstant.parent.parent.InverseTransformPoint(target.position);
             Vector2 normalizedPosition = contentPanel.anchoredPosition;
             // Leaves the target 250 units below the top of the view instead of flush with the
             // edge.
@@ -219,7 +218,7 @@ namespace DCI1
             }
             else
             {
-                obj.transform.GetChild(1).GetChild(1).gameObject.SetActive(false);
+                obj.GetChild(1).GetChild(1).gameObject.SetActive(false);
             }
         }
     }
