@@ -57,9 +57,9 @@ namespace DCI1
             currentDateTxt.text = data;
         }
 
-        void UpdateResult(string ln)
+        void UpdateResult(string luckyNo)
         {
-            resultTxt.text = "BD" + ln;
+            resultTxt.text = "BD" + luckyNo;
         }
 
         internal void EnablePanel(bool v)
@@ -67,7 +67,7 @@ namespace DCI1
             gameObject.SetActive(v);
         }
 
-        internal void StartSpin(string lNumber, int bonus)
+        internal void StartSpin(string luckyNo, int bonus)
         {
             // Five one-second ticks make up the spin before the result is shown.
             spinTimer = 5;
@@ -79,19 +79,19 @@ namespace DCI1
             {
                 bonusImg.gameObject.SetActive(true);
             }
-            StartCoroutine(StartResultSpin(lNumber, bonus));
+            StartCoroutine(StartResultSpin(luckyNo, bonus));
         }
 
-        IEnumerator StartResultSpin(string ln, int bonus)
+        IEnumerator StartResultSpin(string luckyNo, int bonus)
         {
-            runTextAnim = RunTextAnim(ln, bonus);
+            runTextAnim = RunTextAnim(luckyNo, bonus);
             StartCoroutine(runTextAnim);
             while (spinTimer > 0)
             {
                 yield return new WaitForSeconds(1);
                 spinTimer--;
             }
-            UpdateResult(ln);
+            UpdateResult(luckyNo);
             // Bonus is 1-based, so bonus 1 selects bonusImages[0]; 0 or a value above the array
             // length throws.
             bonusImg.sprite = bonusImages[bonus - 1];
@@ -110,7 +110,7 @@ namespace DCI1
 
         IEnumerator runTextAnim;
 
-        IEnumerator RunTextAnim(string ln, int bonus)
+        IEnumerator RunTextAnim(string luckyNo, int bonus)
         {
             while (spinTimer > 0)
             {
@@ -119,7 +119,7 @@ namespace DCI1
                 bonusImg.sprite = bonusImages[UnityEngine.Random.Range(0, bonusImages.Length)];
             }
 
-            UpdateResult(ln);
+            UpdateResult(luckyNo);
             bonusImg.sprite = bonusImages[bonus - 1];
 
             resultBG.sprite = resultTimer;
