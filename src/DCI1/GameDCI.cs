@@ -96,7 +96,7 @@ namespace DCI1
         /// Makes chip the named group's stake on each of its numbers, in place of its earlier one;
         /// the board stays as it was when a number or the whole board would cost too much.
         /// </summary>
-        internal void SendGroupBetRequest(int chip, string name, GroupBetType groupBetType, bool isSelected, Action<Exception> Error)
+        internal void SendGroupBetRequest(int chip, string name, GroupBetType groupBetType, bool isReduced, Action<Exception> Error)
         {
             Dictionary<GroupBtn_DCI, int> bets = new Dictionary<GroupBtn_DCI, int>(groupBetDict);
             bets[groupButtons.First(b => b.name == name)] = chip;
@@ -135,7 +135,7 @@ namespace DCI1
             Dictionary<string, int> seats = new Dictionary<string, int>();
             foreach (KeyValuePair<GroupBtn_DCI, int> bet in groupBets)
             {
-                foreach (string seat in bet.Key.getSeatString)
+                foreach (string seat in bet.Key.seatStrings)
                 {
                     seats[seat] = seats.GetValueOrDefault(seat) + bet.Value;
                 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using DCI1;
 
 namespace DCI1
 {
@@ -36,8 +35,6 @@ namespace DCI1
         {
             get { return transform.GetChild(1).GetChild(1).GetComponent<InputField>(); }
         }
-
-        static Dictionary<string, int> ht;
 
         // Start is called before the first frame update
         void Start()
@@ -86,12 +83,11 @@ namespace DCI1
         /// Lists the ten two-digit numbers covered by this button. Row 3 gives 30..39; column 3
         /// gives 03, 13, ... 93.
         /// </summary>
-        internal List<string> getSeatString
+        internal List<string> seatStrings
         {
             get
             {
                 List<string> seats = new List<string>();
-                string number = string.Empty;
                 switch (groupBetType)
                 {
                     case GroupBetType.Row:
@@ -99,15 +95,13 @@ namespace DCI1
                         {
                             // "D2" keeps the leading zero, so row 0 yields "00".."09" and matches
                             // the draw's number format.
-                            number = (i + (Convert.ToInt32(index) * 10)).ToString("D2");
-                            seats.Add(number);
+                            seats.Add((i + index * 10).ToString("D2"));
                         }
                         break;
                     case GroupBetType.Column:
                         for (int i = 0; i < 10; i++)
                         {
-                            number = ((i * 10) + Convert.ToInt32(index)).ToString("D2");
-                            seats.Add(number);
+                            seats.Add((i * 10 + index).ToString("D2"));
                         }
                         break;
                     case GroupBetType.Diagonal:
@@ -261,8 +255,7 @@ namespace DCI1
                         // ArgumentOutOfRangeException.
                         for (int i = 0; i < 10; i++)
                         {
-                            number = list[i];
-                            seats.Add(number);
+                            seats.Add(list[i]);
                         }
                         break;
                     default:
@@ -290,7 +283,7 @@ namespace DCI1
         {
             gameS.PlayMusic(Music.BUTTON);
             Debug.Log("Group seat chip data " + chipData);
-            if ((chipData.Length > 0))
+            if (chipData.Length > 0)
             {
                 if (chipData != "0")
                 {
@@ -298,9 +291,9 @@ namespace DCI1
                     int chip = int.Parse(chipData);
                     // True when the new stake is lower than the previous one, which tells the
                     // server the bet is being reduced.
-                    bool isSelected = lastBetValue > chip;
+                    bool isReduced = lastBetValue > chip;
                     lastBetValue = chip;
-                    gameS.SendGroupBetRequest(chip, name, groupBetType, isSelected, delegate (Exception e) { OnError(e); });
+                    gameS.SendGroupBetRequest(chip, name, groupBetType, isReduced, delegate (Exception e) { OnError(e); });
                 }
                 else
                 {
